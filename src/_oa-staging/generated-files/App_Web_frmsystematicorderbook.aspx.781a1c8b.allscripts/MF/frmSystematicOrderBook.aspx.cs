@@ -35,24 +35,6 @@ public partial class MF_frmSystematicOrderBook : BasePage
     private System.Web.UI.WebControls.GridViewRow gvHeaderRow;
     DataTable dtColorCode = CacheManager.GetMFMasterFromCache(MFMasterType.MFCOLORCODE, "MFCOLORCODE");
     #endregion
-    #region Overrided Properties
-    /// <summary>
-    /// Gets the NamesCollection.
-    /// </summary>
-    /// <value>The NamesCollection.</value>
-    protected new DefaultProfile Profile
-    {
-        get { return (DefaultProfile)HttpContext.Current.Profile; }
-    }
-
-    /// <summary>
-    /// Gets the info about the application.
-    /// </summary>
-    protected new ASP.global_asax ApplicationInstance
-    {
-        get { return (ASP.global_asax)HttpContext.Current.ApplicationInstance; }
-    }
-    #endregion
     #region Page Events
     private bool bExcelClick = false;
     /// <summary>
@@ -364,6 +346,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
         this.grdOrderBook.Visible = false;
         this.ddlExchange.SelectedIndex = 0;
         BindDropDownLists(Convert.ToInt32(ddlExchange.SelectedValue));
+        this.EnableDisableTransModeFields();
         this.lblMessage.Text = string.Empty;
         this.ddlTransaction.SelectedIndex = 0;
         this.ddlTransMode.SelectedIndex = 0;

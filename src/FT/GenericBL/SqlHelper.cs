@@ -1,0 +1,41 @@
+using System.Data;
+using Npgsql;
+
+namespace FT.GenericBL
+{
+    /// <summary>
+    /// Plain SQL against the MF database; the parameters are named @p0, @p1, ... in their order.
+    /// </summary>
+    public class SqlHelper
+    {
+        public static DataSet GetDataSet(string strConString, string strSql, params object[] arrParams)
+        {
+            DataSet dsResult = new DataSet();
+            using (NpgsqlConnection oConnection = new NpgsqlConnection(strConString))
+            using (NpgsqlCommand oCommand = CreateCommand(oConnection, strSql, arrParams))
+            using (NpgsqlDataAdapter oAdapter = new NpgsqlDataAdapter(oCommand))
+            {
+                oAdapter.Fill(dsResult);
+            }
+            return dsResult;
+        }
+
+        public static int ExecuteNonQuery(string strConString, string strSql, params object[] arrParams)
+        {
+            using (NpgsqlConnection oConnection = new NpgsqlConnection(strConString))
+            using (NpgsqlCommand oCommand = CreateCommand(oConnection, strSql, arrParams))
+            {
+                oConnection.Open();
+                return oCommand.ExecuteNonQuery();
+            }
+        }
+
+        private static NpgsqlCommand CreateCommand(NpgsqlConnection oConnection, string strSql, object[] arrParams)
+        {
+            NpgsqlCommand oCommand = new NpgsqlCommand(strSql, oConnection);
+            for (int i = 0; i < arrParams.Length; i++)
+                oCommand.Parameters.AddWithValue("p" + i, arrParams[i] ?? System.DBNull.Value);
+            return oCommand;
+        }
+    }
+}
