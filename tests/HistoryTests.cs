@@ -80,7 +80,7 @@ public class HistoryTests : SiteTest
         Assert.Contains("Order 1008 is pending again.", oPage.Html);
 
         oPage = await PageClient.SignIn("CLIENT1");
-        await oPage.Click("btnSubmit", ("ddlStatus", "1"), ("txtSchemeName", "SBI"), ("ddlTransMode", "E"));
+        await oPage.Click("btnSubmit", ("ddlStatus", "1"), ("txtSchemeName", "SBI"));
         Assert.Contains(">1200.00</td>", oPage.Row(1008));
     }
 

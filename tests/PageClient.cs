@@ -16,6 +16,7 @@ public class PageClient
     private string strUrl;
 
     public string Html { get; private set; }
+    public byte[] Bytes { get; private set; }
     public HttpResponseMessage Response { get; private set; }
 
     public static async Task<PageClient> SignIn(string strUserId)
@@ -118,6 +119,7 @@ public class PageClient
     private async Task Read(HttpResponseMessage oResponse)
     {
         Response = oResponse;
-        Html = await oResponse.Content.ReadAsStringAsync();
+        Bytes = await oResponse.Content.ReadAsByteArrayAsync();
+        Html = System.Text.Encoding.UTF8.GetString(Bytes);
     }
 }
