@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using Npgsql;
 
@@ -28,6 +29,43 @@ namespace FT.GenericBL
                 oConnection.Open();
                 return oCommand.ExecuteNonQuery();
             }
+        }
+
+        /// <summary>
+        /// The query's tables; an error is logged under the caller's class and method, and is the response's message.
+        /// </summary>
+        public static GenericResponse GetResponse(string strClassName, string strMethodName, string strConString, string strSql, params object[] arrParams)
+        {
+            GenericResponse gResponse = new GenericResponse();
+            try
+            {
+                gResponse.ResponseDataset = GetDataSet(strConString, strSql, arrParams);
+                gResponse.ResponseStatus = true;
+            }
+            catch (Exception ex)
+            {
+                ErrorLog.WriteLog(strClassName, strMethodName, GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, ex);
+                gResponse.Messages.Add(ex.Message);
+            }
+            return gResponse;
+        }
+
+        /// <summary>
+        /// Runs the change; ResponseStatus says whether it changed any row. Errors as in GetResponse.
+        /// </summary>
+        public static GenericResponse ExecuteResponse(string strClassName, string strMethodName, string strConString, string strSql, params object[] arrParams)
+        {
+            GenericResponse gResponse = new GenericResponse();
+            try
+            {
+                gResponse.ResponseStatus = ExecuteNonQuery(strConString, strSql, arrParams) > 0;
+            }
+            catch (Exception ex)
+            {
+                ErrorLog.WriteLog(strClassName, strMethodName, GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, ex);
+                gResponse.Messages.Add(ex.Message);
+            }
+            return gResponse;
         }
 
         private static NpgsqlCommand CreateCommand(NpgsqlConnection oConnection, string strSql, object[] arrParams)

@@ -58,21 +58,10 @@ namespace FT.MutualFundBL
         /// </summary>
         public static GenericResponse GetMastersList(string strConString, string strXPlazaGroupId, int intExchangeCode)
         {
-            GenericResponse gResponse = new GenericResponse();
-            try
-            {
-                gResponse.ResponseDataset = SqlHelper.GetDataSet(strConString,
-                    "select a.sAMCCode as \"sAMCCode\", a.sAMCName as \"sAMCName\" from mf_amc_master a where exists " +
-                    "(select 1 from mf_scheme_master s where s.sAMCCode = a.sAMCCode and (@p0 = 0 or s.nExchangeCode = @p0)) order by a.sAMCName",
-                    intExchangeCode);
-                gResponse.ResponseStatus = true;
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.WriteLog("MFManager", "GetMastersList", GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, ex);
-                gResponse.Messages.Add(ex.Message);
-            }
-            return gResponse;
+            return SqlHelper.GetResponse("MFManager", "GetMastersList", strConString,
+                "select a.sAMCCode as \"sAMCCode\", a.sAMCName as \"sAMCName\" from mf_amc_master a where exists " +
+                "(select 1 from mf_scheme_master s where s.sAMCCode = a.sAMCCode and (@p0 = 0 or s.nExchangeCode = @p0)) order by a.sAMCName",
+                intExchangeCode);
         }
         #endregion
 
@@ -82,40 +71,32 @@ namespace FT.MutualFundBL
         /// </summary>
         public static GenericResponse GetTransactionDetails(string strTransNo, string strTransType, string strConString)
         {
-            GenericResponse gResponse = new GenericResponse();
-            try
+            GenericResponse gResponse = SqlHelper.GetResponse("MFManager", "GetTransactionDetails", strConString,
+                "select o.nTransactionNo as \"nTransactionNo\", o.sUserId as \"sUserId\", u.sGroupId as \"sGroupId\", " +
+                "o.nSchemeCode as \"nSchemeCode\", s.sSchemeName as \"sSchemeName\", s.sAMCCode as \"sAMCCode\", " +
+                "o.nExchangeCode as \"nExchangeCode\", o.sTransactionMode as \"sTransactionMode\", o.sClientAccountNo as \"sClientAccountNo\", " +
+                "o.sOption as \"sOption\", o.nInstallmentAmount as \"nAppAmount\", 0.0000::numeric(18,4) as \"nAppUnits\", " +
+                "i.nConfAmount as \"nConfAmount\", i.nConfUnits as \"nConfUnits\", i.nConfPrice as \"nConfPrice\", " +
+                "i.dtValueDate as \"dtValueDate\", o.dtRegistrationDate as \"dtPostedDate\", " +
+                "case u.nClientStatus when 9 then 'Y' else 'N' end as \"sCloseAccount\" " +
+                "from mf_sys_orders o join mf_user_master u on u.sUserId = o.sUserId " +
+                "join mf_scheme_master s on s.nSchemeCode = o.nSchemeCode and s.nExchangeCode = o.nExchangeCode " +
+                "left join lateral (select sum(nConfAmount) as nConfAmount, sum(nConfUnits) as nConfUnits, " +
+                "round(sum(nConfAmount) / nullif(sum(nConfUnits), 0), 4) as nConfPrice, max(dtValueDate) as dtValueDate " +
+                "from mf_sys_installments where nTransactionNo = o.nTransactionNo and sTransactionType <> 'TI') i on true " +
+                "where o.nTransactionNo = @p0; " +
+                "select o.nInstallmentAmount * o.nTotalDues as \"nTotalAmount\", o.nInstallmentAmount as \"nInstallmentAmount\", " +
+                "o.sFrequency as \"sFrequency\", to_char(o.dtStartDate, 'DD-Mon-YYYY') as \"StartDate\", o.nTotalDues as \"nTotalDues\", " +
+                "o.nRemainingDues as \"nRemainingDues\", o.nFailedAttempts as \"nFailedAttempts\", o.nStatus as \"nStatus\", " +
+                "o.dtNextTransactionDate as \"dtNextTransactionDate\", o.sOption as \"sOption\", s.sSchemeName as \"sSTPOutSchemeName\", " +
+                "o.nInSchemeCode as \"nInSchemeCode\", ti.sSchemeName as \"sSTPInSchemeName\", o.sInOption as \"sInOption\" " +
+                "from mf_sys_orders o join mf_scheme_master s on s.nSchemeCode = o.nSchemeCode and s.nExchangeCode = o.nExchangeCode " +
+                "left join mf_scheme_master ti on ti.nSchemeCode = o.nInSchemeCode and ti.nExchangeCode = o.nExchangeCode " +
+                "where o.nTransactionNo = @p0", Convert.ToInt32(strTransNo));
+            if (gResponse.ResponseStatus)
             {
-                DataSet dsDetails = SqlHelper.GetDataSet(strConString,
-                    "select o.nTransactionNo as \"nTransactionNo\", o.sUserId as \"sUserId\", u.sGroupId as \"sGroupId\", " +
-                    "o.nSchemeCode as \"nSchemeCode\", s.sSchemeName as \"sSchemeName\", s.sAMCCode as \"sAMCCode\", " +
-                    "o.nExchangeCode as \"nExchangeCode\", o.sTransactionMode as \"sTransactionMode\", o.sClientAccountNo as \"sClientAccountNo\", " +
-                    "o.sOption as \"sOption\", o.nInstallmentAmount as \"nAppAmount\", 0.0000::numeric(18,4) as \"nAppUnits\", " +
-                    "i.nConfAmount as \"nConfAmount\", i.nConfUnits as \"nConfUnits\", i.nConfPrice as \"nConfPrice\", " +
-                    "i.dtValueDate as \"dtValueDate\", o.dtRegistrationDate as \"dtPostedDate\", " +
-                    "case u.nClientStatus when 9 then 'Y' else 'N' end as \"sCloseAccount\" " +
-                    "from mf_sys_orders o join mf_user_master u on u.sUserId = o.sUserId " +
-                    "join mf_scheme_master s on s.nSchemeCode = o.nSchemeCode and s.nExchangeCode = o.nExchangeCode " +
-                    "left join lateral (select sum(nConfAmount) as nConfAmount, sum(nConfUnits) as nConfUnits, " +
-                    "round(sum(nConfAmount) / nullif(sum(nConfUnits), 0), 4) as nConfPrice, max(dtValueDate) as dtValueDate " +
-                    "from mf_sys_installments where nTransactionNo = o.nTransactionNo and sTransactionType <> 'TI') i on true " +
-                    "where o.nTransactionNo = @p0; " +
-                    "select o.nInstallmentAmount * o.nTotalDues as \"nTotalAmount\", o.nInstallmentAmount as \"nInstallmentAmount\", " +
-                    "o.sFrequency as \"sFrequency\", to_char(o.dtStartDate, 'DD-Mon-YYYY') as \"StartDate\", o.nTotalDues as \"nTotalDues\", " +
-                    "o.nRemainingDues as \"nRemainingDues\", o.nFailedAttempts as \"nFailedAttempts\", o.nStatus as \"nStatus\", " +
-                    "o.dtNextTransactionDate as \"dtNextTransactionDate\", o.sOption as \"sOption\", s.sSchemeName as \"sSTPOutSchemeName\", " +
-                    "o.nInSchemeCode as \"nInSchemeCode\", ti.sSchemeName as \"sSTPInSchemeName\", o.sInOption as \"sInOption\" " +
-                    "from mf_sys_orders o join mf_scheme_master s on s.nSchemeCode = o.nSchemeCode and s.nExchangeCode = o.nExchangeCode " +
-                    "left join mf_scheme_master ti on ti.nSchemeCode = o.nInSchemeCode and ti.nExchangeCode = o.nExchangeCode " +
-                    "where o.nTransactionNo = @p0", Convert.ToInt32(strTransNo));
-                AddOptionName(dsDetails.Tables[0], "sOption", "sOptionName");
-                AddOptionName(dsDetails.Tables[1], "sInOption", "sInOptionName");
-                gResponse.ResponseDataset = dsDetails;
-                gResponse.ResponseStatus = true;
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.WriteLog("MFManager", "GetTransactionDetails", GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, ex);
-                gResponse.Messages.Add(ex.Message);
+                AddOptionName(gResponse.ResponseDataset.Tables[0], "sOption", "sOptionName");
+                AddOptionName(gResponse.ResponseDataset.Tables[1], "sInOption", "sInOptionName");
             }
             return gResponse;
         }
@@ -132,23 +113,12 @@ namespace FT.MutualFundBL
         /// </summary>
         public static GenericResponse GetSchemeDetails(string strConString, int intSchemeCode, int intExchangeCode)
         {
-            GenericResponse gResponse = new GenericResponse();
-            try
-            {
-                gResponse.ResponseDataset = SqlHelper.GetDataSet(strConString,
-                    "select s.nSchemeCode as \"Scheme Code\", s.sSchemeName as \"Scheme Name\", a.sAMCName as \"AMC\", " +
-                    "e.sExchangeName as \"Exchange\", s.sRTACode as \"RTA Code\", c.sColorDisplay as \"Colour Code\" " +
-                    "from mf_scheme_master s join mf_amc_master a on a.sAMCCode = s.sAMCCode " +
-                    "join mf_exchange_master e on e.nExchangeCode = s.nExchangeCode left join mf_color_code c on c.nColorCodeId = s.nColorCodeId " +
-                    "where s.nSchemeCode = @p0 and s.nExchangeCode = @p1", intSchemeCode, intExchangeCode);
-                gResponse.ResponseStatus = true;
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.WriteLog("MFManager", "GetSchemeDetails", GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, ex);
-                gResponse.Messages.Add(ex.Message);
-            }
-            return gResponse;
+            return SqlHelper.GetResponse("MFManager", "GetSchemeDetails", strConString,
+                "select s.nSchemeCode as \"Scheme Code\", s.sSchemeName as \"Scheme Name\", a.sAMCName as \"AMC\", " +
+                "e.sExchangeName as \"Exchange\", s.sRTACode as \"RTA Code\", c.sColorDisplay as \"Colour Code\" " +
+                "from mf_scheme_master s join mf_amc_master a on a.sAMCCode = s.sAMCCode " +
+                "join mf_exchange_master e on e.nExchangeCode = s.nExchangeCode left join mf_color_code c on c.nColorCodeId = s.nColorCodeId " +
+                "where s.nSchemeCode = @p0 and s.nExchangeCode = @p1", intSchemeCode, intExchangeCode);
         }
         #endregion
     }

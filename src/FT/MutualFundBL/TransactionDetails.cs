@@ -50,19 +50,9 @@ namespace FT.MutualFundBL
         public GenericResponse CancelOnlineTransaction(int intOrderAction, string strUserUniqueId, string strRemarks,
             string strConString, string strXPlazaStatus, string strIPAddress, string strBSEUCCMode)
         {
-            GenericResponse gResponse = new GenericResponse();
-            try
-            {
-                StarMFResponse oAnswer = new StarMFOrderService().CancelOrder(strExchangeOrderNo, strUserId, strSchemeCode, strTransactionType, strBSEUCCMode);
-                gResponse.Messages.Add(oAnswer.Reason);
-                if (oAnswer.Accepted)
-                    gResponse.ResponseStatus = SetCancelled(strConString);
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.WriteLog("TransactionDetails", "CancelOnlineTransaction", GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, ex);
-                gResponse.Messages.Add(ex.Message);
-            }
+            StarMFResponse oAnswer = new StarMFOrderService().CancelOrder(strExchangeOrderNo, strUserId, strSchemeCode, strTransactionType, strBSEUCCMode);
+            GenericResponse gResponse = oAnswer.Accepted ? Cancel(strConString, "CancelOnlineTransaction") : new GenericResponse();
+            gResponse.Messages.Add(oAnswer.Reason);
             return gResponse;
         }
 
@@ -72,23 +62,13 @@ namespace FT.MutualFundBL
         public GenericResponse CancelOrRejectTransaction(int intOrderAction, string strUserUniqueId, string strRemarks,
             string strConString, string strXPlazaStatus, string strIPAddress, string strBSEUCCMode, bool bSystematicOrder)
         {
-            GenericResponse gResponse = new GenericResponse();
-            try
-            {
-                gResponse.ResponseStatus = SetCancelled(strConString);
-            }
-            catch (Exception ex)
-            {
-                ErrorLog.WriteLog("TransactionDetails", "CancelOrRejectTransaction", GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, ex);
-                gResponse.Messages.Add(ex.Message);
-            }
-            return gResponse;
+            return Cancel(strConString, "CancelOrRejectTransaction");
         }
 
-        private bool SetCancelled(string strConString)
+        private GenericResponse Cancel(string strConString, string strMethodName)
         {
-            return SqlHelper.ExecuteNonQuery(strConString, "update mf_sys_orders set nStatus = 8 where nTransactionNo = @p0 and nStatus <> 8",
-                Convert.ToInt32(strTransNo)) > 0;
+            return SqlHelper.ExecuteResponse("TransactionDetails", strMethodName, strConString,
+                "update mf_sys_orders set nStatus = 8 where nTransactionNo = @p0 and nStatus <> 8", Convert.ToInt32(strTransNo));
         }
     }
 }
