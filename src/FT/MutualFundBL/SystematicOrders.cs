@@ -98,8 +98,7 @@ namespace FT.MutualFundBL
                 "insert into mf_sys_installments (nTransactionNo, nInstallmentNo, sTransactionType, nSchemeCode, dtTransactionDate, sStatus) " +
                 "select o.nTransactionNo, (select coalesce(max(nInstallmentNo), 0) + 1 from mf_sys_installments where nTransactionNo = o.nTransactionNo), " +
                 "l.sLeg, case l.sLeg when 'TI' then o.nInSchemeCode else o.nSchemeCode end, o.dtNextTransactionDate, 'Skipped' " +
-                "from mf_sys_orders o join (values ('SIP'), ('SWP'), ('TO'), ('TI')) l(sLeg) " +
-                "on l.sLeg = o.sTransactionType or (o.sTransactionType = 'TO' and l.sLeg = 'TI') " +
+                "from mf_sys_orders o, unnest(case o.sTransactionType when 'TO' then array['TO', 'TI'] else array[o.sTransactionType::text] end) l(sLeg) " +
                 "where o.nTransactionNo = @p0 and o.sOrderType = 'R' and o.nStatus = 7 and o.nRemainingDues > 0; " +
                 "update mf_sys_orders set nRemainingDues = nRemainingDues - 1, dtNextTransactionDate = dtNextTransactionDate + " +
                 "case sFrequency when 'D' then interval '1 day' when 'W' then interval '7 days' when 'F' then interval '14 days' " +
