@@ -7,14 +7,6 @@ using Xunit;
 /// </summary>
 public class ActionTests : SiteTest
 {
-    private static async Task<PageClient> RegisteredOrders(string strUserId)
-    {
-        PageClient oPage = await PageClient.SignIn(strUserId);
-        await oPage.PostBack("ddlOrdType", "", ("ddlOrdType", "R"));
-        await oPage.Click("btnSubmit");
-        return oPage;
-    }
-
     [Fact]
     public async Task CancelOfPendingOrdersCancelsThemHereOrAtTheExchange()
     {

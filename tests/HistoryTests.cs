@@ -12,9 +12,7 @@ public class HistoryTests : SiteTest
 {
     private static async Task<PageClient> History(int intTransNo)
     {
-        PageClient oPage = await PageClient.SignIn("CLIENT1");
-        await oPage.PostBack("ddlOrdType", "", ("ddlOrdType", "R"));
-        await oPage.Click("btnSubmit");
+        PageClient oPage = await RegisteredOrders("CLIENT1");
         await oPage.PostBack("grdOrderBook", "History$" + Array.IndexOf(oPage.Orders(), intTransNo));
         return oPage;
     }

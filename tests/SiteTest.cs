@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading.Tasks;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -21,5 +22,14 @@ public abstract class SiteTest
             oLoad.WaitForExit();
             Assert.Equal(0, oLoad.ExitCode);
         }
+    }
+
+    /// <summary>The user's order book showing the registered order type.</summary>
+    protected static async Task<PageClient> RegisteredOrders(string strUserId)
+    {
+        PageClient oPage = await PageClient.SignIn(strUserId);
+        await oPage.PostBack("ddlOrdType", "", ("ddlOrdType", "R"));
+        await oPage.Click("btnSubmit");
+        return oPage;
     }
 }
