@@ -44,6 +44,7 @@ public class OrderBookTests : SiteTest
         Assert.Contains(">Modify</a>", oPage.Row(1001));
         Assert.DoesNotContain(">Modify</a>", oPage.Row(1002));
         Assert.Contains("disabled=\"disabled\"", oPage.Row(1003));
+        Assert.Contains("<td class=\"txtCt\">Physical</td>", oPage.Row(1003));
     }
 
     [Theory]
