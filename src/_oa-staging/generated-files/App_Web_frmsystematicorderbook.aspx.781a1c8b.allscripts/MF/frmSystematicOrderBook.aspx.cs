@@ -310,6 +310,9 @@ public partial class MF_frmSystematicOrderBook : BasePage
             grdOrderBook.AllowPaging = true;
 
 
+            // Mono at times resumes after the catch below instead of ending the request: send the file now and nothing after it.
+            Response.Flush();
+            Response.SuppressContent = true;
             Response.End();
 
         }
