@@ -415,7 +415,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
         this.ddlExchange.DataValueField = "nExchangeCode";
         this.ddlExchange.DataBind();
         ListItem li = new ListItem();
-        li.Value = (0).ToString();
+        li.Value = "0";
         li.Text = "All";
         ddlExchange.Items.Insert(0, li);
     }
@@ -439,7 +439,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
             this.ddlStatus.DataBind();
         }
         ListItem li = new ListItem();
-        li.Value = (0).ToString();
+        li.Value = "0";
         li.Text = "All";
         
         ddlStatus.Items.Insert(0, li);
@@ -462,7 +462,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
         this.ddlAMCName.DataValueField = "sAMCCode";
         this.ddlAMCName.DataBind();
         ListItem li = new ListItem();
-        li.Value = (0).ToString();
+        li.Value = "0";
         li.Text = "All";
         ddlAMCName.Items.Insert(0,li);
     }
@@ -1077,8 +1077,8 @@ public partial class MF_frmSystematicOrderBook : BasePage
 
                 for (int i = 0; i < grRow.Cells.Count; i++)
                 {
-                    grRow.Cells[i].ID = ((string)grRow.Cells[i].Text).ToUpper().Trim();
-                    strclientstatus = ((string)grRow.Cells[i].Text).ToUpper().Trim();
+                    grRow.Cells[i].ID = grRow.Cells[i].Text.ToUpper().Trim();
+                    strclientstatus = grRow.Cells[i].Text.ToUpper().Trim();
                     if (!GenericConfigManager.IsAdminUser)
                     {
                         if (this.hdExchangeAllowed.Value == "1")
@@ -1186,9 +1186,9 @@ public partial class MF_frmSystematicOrderBook : BasePage
 
                 for (int i = 0; i < gvHeaderRow.Cells.Count; i++)
                 {
-                    strclientstatus = ((string)gvHeaderRow.Cells[i].ID).ToUpper().Trim();
+                    strclientstatus = gvHeaderRow.Cells[i].ID.ToUpper().Trim();
 
-                    if (strclientstatus == Convert.ToString((int)ColIds.scheme_code))
+                    if (strclientstatus == Convert.ToString(414))
                     {
                         strschemecode = grRow.Cells[i].Text;
                         VAL_SCHEMECODE_INDEX = i;
@@ -1260,7 +1260,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
                 }
                 for (int i = 0; i < gvHeaderRow.Cells.Count; i++)
                 {
-                    strclientstatus = ((string)gvHeaderRow.Cells[i].ID).ToUpper().Trim();
+                    strclientstatus = gvHeaderRow.Cells[i].ID.ToUpper().Trim();
 
                     if (strclientstatus == Convert.ToString((int)ColIds.mult_ord_action))
                     {
