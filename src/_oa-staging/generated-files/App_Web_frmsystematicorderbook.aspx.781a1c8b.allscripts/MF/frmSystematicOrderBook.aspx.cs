@@ -1188,7 +1188,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
                 {
                     strclientstatus = gvHeaderRow.Cells[i].ID.ToUpper().Trim();
 
-                    if (strclientstatus == Convert.ToString(414))
+                    if (strclientstatus == Convert.ToString((int)ColIds.scheme_code))
                     {
                         strschemecode = grRow.Cells[i].Text;
                         VAL_SCHEMECODE_INDEX = i;
@@ -1225,7 +1225,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
                         VAL_RTACODE_INDEX = i;
                     }
 
-                    if (strclientstatus == Convert.ToString(414))
+                    if (strclientstatus == Convert.ToString((int)ColIds.scheme_code))
                     {
                         intSchemeCodeCol = i;
                     }
@@ -1245,7 +1245,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
                     {
                         strAMCCode = grRow.Cells[i].Text;
                     }
-                    if (strclientstatus == Convert.ToString(408))
+                    if (strclientstatus == Convert.ToString((int)ColIds.exch_trxn_mode))
                     {
                         strtransmode = grRow.Cells[i].Text;
                     }
