@@ -1067,7 +1067,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
         {
 
             string struserid = "", strgroupid = "", strschemecode = "", strrtacode = "", strschemename = "", strexchangecode = "", strTranType = "",
-            strtransno = "", strAMCCode = "", strtransmode = "", stractionstatus = "", strclientstatus="",
+            strtransno = "", strAMCCode = "", strtransmode = "", stractionstatus = "", strcolid="",
             strRtaStage = "P";
             int intSchemeCodeCol = 0, intRemaingCol = 0, intRemainingDues = 0;
             string struserdefinedname = "", sXPlazaGroupId = "", strInstamount = "", sQty = "";
@@ -1078,44 +1078,44 @@ public partial class MF_frmSystematicOrderBook : BasePage
                 for (int i = 0; i < grRow.Cells.Count; i++)
                 {
                     grRow.Cells[i].ID = grRow.Cells[i].Text.ToUpper().Trim();
-                    strclientstatus = grRow.Cells[i].Text.ToUpper().Trim();
+                    strcolid = grRow.Cells[i].Text.ToUpper().Trim();
                     if (!GenericConfigManager.IsAdminUser)
                     {
                         if (this.hdExchangeAllowed.Value == "1")
                         {
-                            if (strclientstatus == Convert.ToString((int)ColIds.exch_digital_type))
+                            if (strcolid == Convert.ToString((int)ColIds.exch_digital_type))
                             {
                                 grRow.Cells[i].Style.Add("display", "none");
                             }
-                            if (strclientstatus == Convert.ToString((int)ColIds.exch_trxn_mode))
+                            if (strcolid == Convert.ToString((int)ColIds.exch_trxn_mode))
                             {
                                 grRow.Cells[i].Style.Add("display", "none");
                             }
                         }
 
 
-                        if (strclientstatus == Convert.ToString((int)ColIds.client_id) || strclientstatus == Convert.ToString((int)ColIds.group_id) || strclientstatus==((int)ColIds.active_inactive).ToString())
+                        if (strcolid == Convert.ToString((int)ColIds.client_id) || strcolid == Convert.ToString((int)ColIds.group_id) || strcolid==((int)ColIds.active_inactive).ToString())
                         {
                             grRow.Cells[i].Style.Add("display", "none");
                             
                         }
                     }
-                    if (!(dcAllowedColumns.ContainsKey(strclientstatus)))
+                    if (!(dcAllowedColumns.ContainsKey(strcolid)))
                     {
 
                         grRow.Cells[i].Style.Add("display", "none");
                     }
                     else
                     {
-                        grRow.Cells[i].Text = dcAllowedColumns[strclientstatus].DisplayName;
-                        if (strclientstatus == ((int)ColIds.group_id).ToString())
+                        grRow.Cells[i].Text = dcAllowedColumns[strcolid].DisplayName;
+                        if (strcolid == ((int)ColIds.group_id).ToString())
                             grRow.Cells[i].Text = strGroupIdText;
-                        grRow.Cells[i].CssClass = dcAllowedColumns[strclientstatus].HeaderCSSClass;
-                        grRow.Cells[i].ToolTip = dcAllowedColumns[strclientstatus].ToolTipText;
+                        grRow.Cells[i].CssClass = dcAllowedColumns[strcolid].HeaderCSSClass;
+                        grRow.Cells[i].ToolTip = dcAllowedColumns[strcolid].ToolTipText;
                     }
 
 
-                    if (strclientstatus == Convert.ToString((int)ColIds.mult_ord_action))
+                    if (strcolid == Convert.ToString((int)ColIds.mult_ord_action))
                     {
                         chkSelectAllOrders = new System.Web.UI.WebControls.CheckBox();
 
@@ -1124,7 +1124,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
                         grRow.Cells[i].Controls.Add(chkSelectAllOrders);
                     }
 
-                    if (strclientstatus == "100001")
+                    if (strcolid == "100001")
                     {
                         grRow.Cells[i].Style.Add("display", "none");
                     }
@@ -1134,24 +1134,24 @@ public partial class MF_frmSystematicOrderBook : BasePage
                         {
                             if (this.hdExchangeAllowed.Value == "1")
                             {
-                                if (strclientstatus == Convert.ToString((int)ColIds.exch_digital_type) || strclientstatus == Convert.ToString((int)ColIds.exch_trxn_mode))
+                                if (strcolid == Convert.ToString((int)ColIds.exch_digital_type) || strcolid == Convert.ToString((int)ColIds.exch_trxn_mode))
                                 {
                                     grRow.Cells[i].Visible = false;
                                 }
                             }
 
-                            if (strclientstatus == Convert.ToString((int)ColIds.client_id) || (strclientstatus == Convert.ToString((int)ColIds.group_id)
-                                || strclientstatus == ((int)ColIds.active_inactive).ToString()))
+                            if (strcolid == Convert.ToString((int)ColIds.client_id) || (strcolid == Convert.ToString((int)ColIds.group_id)
+                                || strcolid == ((int)ColIds.active_inactive).ToString()))
                             {
                                 grRow.Cells[i].Visible = false;
                             }
                         }
-                        if (strclientstatus == Convert.ToString((int)ColIds.mult_ord_action) || strclientstatus == Convert.ToString((int)ColIds.action)
-                            || strclientstatus == "100001")
+                        if (strcolid == Convert.ToString((int)ColIds.mult_ord_action) || strcolid == Convert.ToString((int)ColIds.action)
+                            || strcolid == "100001")
                         {
                             grRow.Cells[i].Visible = false;
                         }
-                        if (!(dcAllowedColumns.ContainsKey(strclientstatus)))
+                        if (!(dcAllowedColumns.ContainsKey(strcolid)))
                         {
                             grRow.Cells[i].Visible = false;
                         }
@@ -1186,83 +1186,83 @@ public partial class MF_frmSystematicOrderBook : BasePage
 
                 for (int i = 0; i < gvHeaderRow.Cells.Count; i++)
                 {
-                    strclientstatus = gvHeaderRow.Cells[i].ID.ToUpper().Trim();
+                    strcolid = gvHeaderRow.Cells[i].ID.ToUpper().Trim();
 
-                    if (strclientstatus == Convert.ToString((int)ColIds.scheme_code))
+                    if (strcolid == Convert.ToString((int)ColIds.scheme_code))
                     {
                         strschemecode = grRow.Cells[i].Text;
                         VAL_SCHEMECODE_INDEX = i;
                     }
-                    else if (strclientstatus == Convert.ToString((int)ColIds.exchange_code))
+                    else if (strcolid == Convert.ToString((int)ColIds.exchange_code))
                     {
                         strexchangecode = grRow.Cells[i].Text;
                         VAL_EXCHANGECODE_INDEX = i;
                         if (strexchangecode != "1")
                             strRtaStage = "D";
                     }
-                    else if (strclientstatus == Convert.ToString((int)ColIds.scheme_name))
+                    else if (strcolid == Convert.ToString((int)ColIds.scheme_name))
                     {
                         strschemename = grRow.Cells[i].Text;
                         strschemename = strschemename.Replace('\'', '`');
                     }
-                    else if (strclientstatus == Convert.ToString((int)ColIds.action))
+                    else if (strcolid == Convert.ToString((int)ColIds.action))
                     {
                         intRemaingCol = i;
                         VAL_ACTION_INDEX = i;
                     }
-                    if (strclientstatus == Convert.ToString((int)ColIds.client_id))
+                    if (strcolid == Convert.ToString((int)ColIds.client_id))
                     {
                         struserid = grRow.Cells[i].Text;
                         VAL_CLIENTID_INDEX = i;
                     }
-                    if (strclientstatus == Convert.ToString((int)ColIds.group_id))
+                    if (strcolid == Convert.ToString((int)ColIds.group_id))
                     {
                         strgroupid = grRow.Cells[i].Text;
                         VAL_GROUPID_INDEX = i;
                     }
-                    if (strclientstatus == Convert.ToString((int)ColIds.rta_code))
+                    if (strcolid == Convert.ToString((int)ColIds.rta_code))
                     {
                         VAL_RTACODE_INDEX = i;
                     }
 
-                    if (strclientstatus == Convert.ToString((int)ColIds.scheme_code))
+                    if (strcolid == Convert.ToString((int)ColIds.scheme_code))
                     {
                         intSchemeCodeCol = i;
                     }
-                    if (strclientstatus == Convert.ToString(424))
+                    if (strcolid == Convert.ToString(424))
                     {
                         stractionstatus = grRow.Cells[i].Text;
                     }
-                    if (strclientstatus == Convert.ToString((int)ColIds.trans_type))
+                    if (strcolid == Convert.ToString((int)ColIds.trans_type))
                     {
                         strTranType = grRow.Cells[i].Text;
                     }
-                    if (strclientstatus == Convert.ToString((int)ColIds.trxn_no))
+                    if (strcolid == Convert.ToString((int)ColIds.trxn_no))
                     {
                         strtransno = grRow.Cells[i].Text;
                     }
-                    if (strclientstatus == Convert.ToString(428))
+                    if (strcolid == Convert.ToString(428))
                     {
                         strAMCCode = grRow.Cells[i].Text;
                     }
-                    if (strclientstatus == Convert.ToString((int)ColIds.exch_trxn_mode))
+                    if (strcolid == Convert.ToString((int)ColIds.exch_trxn_mode))
                     {
                         strtransmode = grRow.Cells[i].Text;
                     }
-                    if (strclientstatus == Convert.ToString((int)ColIds.inst_amt))
+                    if (strcolid == Convert.ToString((int)ColIds.inst_amt))
                     {
                         strInstamount = grRow.Cells[i].Text;
                     }
-                    if (strclientstatus == Convert.ToString((int)ColIds.rem_dues))
+                    if (strcolid == Convert.ToString((int)ColIds.rem_dues))
                     {
                         intRemainingDues = Convert.ToInt32(grRow.Cells[i].Text);
                     }
                 }
                 for (int i = 0; i < gvHeaderRow.Cells.Count; i++)
                 {
-                    strclientstatus = gvHeaderRow.Cells[i].ID.ToUpper().Trim();
+                    strcolid = gvHeaderRow.Cells[i].ID.ToUpper().Trim();
 
-                    if (strclientstatus == Convert.ToString((int)ColIds.mult_ord_action))
+                    if (strcolid == Convert.ToString((int)ColIds.mult_ord_action))
                     {
 
                         grRow.Cells[i].Controls.Add(odchkselect);
@@ -1285,23 +1285,23 @@ public partial class MF_frmSystematicOrderBook : BasePage
                     {
                         if (this.hdExchangeAllowed.Value == "1")
                         {
-                            if (strclientstatus == Convert.ToString((int)ColIds.exch_digital_type))
+                            if (strcolid == Convert.ToString((int)ColIds.exch_digital_type))
                             {
                                 grRow.Cells[i].Style.Add("display", "none");
                             }
-                            if (strclientstatus == Convert.ToString((int)ColIds.exch_trxn_mode))
+                            if (strcolid == Convert.ToString((int)ColIds.exch_trxn_mode))
                             {
                                 grRow.Cells[i].Style.Add("display", "none");
                             }
 
                         }
 
-                        if (strclientstatus == Convert.ToString((int)ColIds.client_id) || strclientstatus == Convert.ToString((int)ColIds.group_id) || strclientstatus == ((int)ColIds.active_inactive).ToString())
+                        if (strcolid == Convert.ToString((int)ColIds.client_id) || strcolid == Convert.ToString((int)ColIds.group_id) || strcolid == ((int)ColIds.active_inactive).ToString())
                         {
                             grRow.Cells[i].Style.Add("display", "none");
                         }
                     }
-                    if (!(dcAllowedColumns.ContainsKey(strclientstatus)))
+                    if (!(dcAllowedColumns.ContainsKey(strcolid)))
                     {
 
                         grRow.Cells[i].Style.Add("display", "none");
@@ -1309,21 +1309,21 @@ public partial class MF_frmSystematicOrderBook : BasePage
                     else
                     {
 
-                        grRow.Cells[i].CssClass = dcAllowedColumns[strclientstatus].DataCSSClass;
+                        grRow.Cells[i].CssClass = dcAllowedColumns[strcolid].DataCSSClass;
 
                     }
-                    if (strclientstatus == Convert.ToString((int)ColIds.client_id))
+                    if (strcolid == Convert.ToString((int)ColIds.client_id))
                     {
                         grRow.Cells[i].Text = GenericMethods.GetCombinedClientIdGroupId(struserid, strgroupid);
                     }
-                    if (strclientstatus == Convert.ToString((int)ColIds.amc_name))
+                    if (strcolid == Convert.ToString((int)ColIds.amc_name))
                     {
                         string strTooltip = grRow.Cells[i].Text;
                         grRow.Cells[i].Text = MFCommonMethods.ConvertToShortAMCName(strTooltip);
                         grRow.Cells[i].ToolTip = strTooltip;
                     }
 
-                    if (strclientstatus == Convert.ToString((int)ColIds.scheme_name))
+                    if (strcolid == Convert.ToString((int)ColIds.scheme_name))
                     {
                         if (!bExcelClick)
                         {
@@ -1343,7 +1343,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
                         }
                     }
 
-                    if (strclientstatus == Convert.ToString(417))
+                    if (strcolid == Convert.ToString(417))
                     {
                         int intActionStatus = Convert.ToInt32(grRow.Cells[i].Text);
                         if (intActionStatus == 6 || intActionStatus == 8)
@@ -1421,19 +1421,19 @@ public partial class MF_frmSystematicOrderBook : BasePage
                         }
                     }
 
-                    if (strclientstatus == Convert.ToString((int)ColIds.exch_trxn_mode))
+                    if (strcolid == Convert.ToString((int)ColIds.exch_trxn_mode))
                     {
                         grRow.Cells[i].Text = MFCommonMethods.GetAllocationModeText(grRow.Cells[i].Text);
                     }
-                    if (strclientstatus == Convert.ToString((int)ColIds.frequency))
+                    if (strcolid == Convert.ToString((int)ColIds.frequency))
                     {
                         grRow.Cells[i].Text = MFCommonMethods.GetFrequencyText(grRow.Cells[i].Text);
                     }
-                    if (strclientstatus == Convert.ToString((int)ColIds.channel))
+                    if (strcolid == Convert.ToString((int)ColIds.channel))
                     {
                         grRow.Cells[i].Text = MFCommonMethods.GetChannel(grRow.Cells[i].Text);
                     }
-                    if (strclientstatus == Convert.ToString((int)ColIds.trans_type))
+                    if (strcolid == Convert.ToString((int)ColIds.trans_type))
                     {
                         grRow.Attributes.Add("name", strtransno + "$" + strTranType);
                         if (grRow.Cells[i].Text == "TO")
@@ -1443,7 +1443,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
                             grRow.Cells[i].Text = "SIP";
 
                     }
-                    if (strclientstatus == Convert.ToString((int)ColIds._option_id))
+                    if (strcolid == Convert.ToString((int)ColIds._option_id))
                     {
                         if (strTranType == "SIP")
                         {
@@ -1455,7 +1455,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
                         }
                     }
 
-                    if (strclientstatus == "100001")
+                    if (strcolid == "100001")
                     {
                         if (grRow.Cells[i].Text == "9")
                         {
@@ -1479,24 +1479,24 @@ public partial class MF_frmSystematicOrderBook : BasePage
                         {
                             if (this.hdExchangeAllowed.Value == "1")
                             {
-                                if (strclientstatus == Convert.ToString((int)ColIds.exch_digital_type) || strclientstatus == Convert.ToString((int)ColIds.exch_trxn_mode))
+                                if (strcolid == Convert.ToString((int)ColIds.exch_digital_type) || strcolid == Convert.ToString((int)ColIds.exch_trxn_mode))
                                 {
                                     grRow.Cells[i].Visible = false;
                                 }
                             }
 
-                            if (strclientstatus == Convert.ToString((int)ColIds.client_id) || (strclientstatus == Convert.ToString((int)ColIds.group_id)
-                                || strclientstatus == ((int)ColIds.active_inactive).ToString()))
+                            if (strcolid == Convert.ToString((int)ColIds.client_id) || (strcolid == Convert.ToString((int)ColIds.group_id)
+                                || strcolid == ((int)ColIds.active_inactive).ToString()))
                             {
                                 grRow.Cells[i].Visible = false;
                             }
                         }
-                        if (strclientstatus == Convert.ToString((int)ColIds.mult_ord_action) || strclientstatus == Convert.ToString((int)ColIds.action)
-                            || strclientstatus == "100001")
+                        if (strcolid == Convert.ToString((int)ColIds.mult_ord_action) || strcolid == Convert.ToString((int)ColIds.action)
+                            || strcolid == "100001")
                         {
                             grRow.Cells[i].Visible = false;
                         }
-                        if (!(dcAllowedColumns.ContainsKey(strclientstatus)))
+                        if (!(dcAllowedColumns.ContainsKey(strcolid)))
                         {
                             grRow.Cells[i].Visible = false;
                         }
