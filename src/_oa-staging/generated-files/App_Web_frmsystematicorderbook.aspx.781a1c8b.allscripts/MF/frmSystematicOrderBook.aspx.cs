@@ -1069,7 +1069,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
             string struserid = "", strgroupid = "", strschemecode = "", strrtacode = "", strschemename = "", strexchangecode = "", strTranType = "",
             strtransno = "", strAMCCode = "", strtransmode = "", stractionstatus = "", strcolid="",
             strRtaStage = "P";
-            int intSchemeCodeCol = 0, intRemaingCol = 0, intRemainingDues = 0;
+            int intSchemeCodeCol = 0, intActionCol = 0, intRemainingDues = 0;
             string struserdefinedname = "", sXPlazaGroupId = "", strInstamount = "", sQty = "";
             if (bHeaderRow)
             {
@@ -1172,7 +1172,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
                 strtransno = string.Empty;
                 stractionstatus = string.Empty;
                 intSchemeCodeCol = 0;
-                intRemaingCol = 0;
+                intActionCol = 0;
                 strInstamount = string.Empty;
                 strAMCCode = string.Empty;
                 strInstamount = string.Empty;
@@ -1207,7 +1207,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
                     }
                     else if (strcolid == Convert.ToString((int)ColIds.action))
                     {
-                        intRemaingCol = i;
+                        intActionCol = i;
                         VAL_ACTION_INDEX = i;
                     }
                     if (strcolid == Convert.ToString((int)ColIds.client_id))
@@ -1416,8 +1416,8 @@ public partial class MF_frmSystematicOrderBook : BasePage
                             {
                                 hlModify.Style.Add("display", "none");
                             }
-                            grRow.Cells[intRemaingCol].Controls.Clear();
-                            grRow.Cells[intRemaingCol].Controls.Add(hlModify);
+                            grRow.Cells[intActionCol].Controls.Clear();
+                            grRow.Cells[intActionCol].Controls.Add(hlModify);
                         }
                     }
 
@@ -1459,7 +1459,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
                     {
                         if (grRow.Cells[i].Text == "9")
                         {
-                            grRow.Cells[intRemaingCol].Controls.Clear();
+                            grRow.Cells[intActionCol].Controls.Clear();
                         }
                         
                         //hide this coulmn always
@@ -1469,7 +1469,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
 
                     if (!GenericConfigManager.IsAdminUser && IsInactiveUser)
                     {
-                        grRow.Cells[intRemaingCol].Controls.Clear();
+                        grRow.Cells[intActionCol].Controls.Clear();
                         odchkselect.Enabled = false;
                     }
 
