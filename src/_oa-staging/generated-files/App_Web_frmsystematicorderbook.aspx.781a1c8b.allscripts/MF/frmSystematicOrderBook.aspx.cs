@@ -638,8 +638,6 @@ public partial class MF_frmSystematicOrderBook : BasePage
                                 if (ddlOrdType.SelectedValue == "P")
                                 {
                                     //Online Order / Modify / Cancel
-                                    GenericResponse oResponse = new GenericResponse();
-
                                     if (objTransactionDetails.IsDetailsRetrieved)
                                     {
                                         if (objTransactionDetails.ExchangeCode == 3 && MFConfigManager.MF_BSE_STARMF_ONLINE_MODE == "ON")
@@ -656,14 +654,12 @@ public partial class MF_frmSystematicOrderBook : BasePage
                                 }
                                 else if (objTransactionDetails.ExchangeCode != 3)
                                 {
-                                    GenericResponse oResponse = new GenericResponse();
                                     SystematicOrders.CancelSystematicInstallment(SessionManager.GetLoggedinUser.UserInfo.MFConString, strtransno, strtransType, struserid, sMobileUser);
                                 }
 
                             }
                             else if (strActionType == "Stop")
                             {
-                                GenericResponse oResponse = new GenericResponse();
                                 if (objTransactionDetails.ExchangeCode == 3 && MFConfigManager.MF_BSE_STARMF_ONLINE_MODE == "ON")
                                 {
                                     
@@ -714,8 +710,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
             GenericResponse oResponse = FT.MutualFundBL.MFManager.GetTransactionDetails(sBaseTransNo, sTransType, SessionManager.GetLoggedinUser.UserInfo.MFConString);
             if (oResponse.ResponseStatus)
             {
-                DataTable dt = new DataTable("OrderDetails");
-                dt = oResponse.ResponseDataset.Tables[0];
+                DataTable dt = oResponse.ResponseDataset.Tables[0];
 
                 if (dt.Rows.Count > 0)
                 {
