@@ -250,8 +250,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
                         
                     }
 
-                    string processedString = ResourceManager.GetCultureSpecificNames(e.Row.Cells[i].Text);
-                    e.Row.Cells[i].Text = processedString;
+                    e.Row.Cells[i].Text = ResourceManager.GetCultureSpecificNames(e.Row.Cells[i].Text);
                 }
             }
 
@@ -900,8 +899,7 @@ public partial class MF_frmSystematicOrderBook : BasePage
             {
                 for (int i = 0; i < e.Row.Cells.Count; i++)
                 {
-                    string processedString = ResourceManager.GetCultureSpecificNames(e.Row.Cells[i].Text);
-                    e.Row.Cells[i].Text = processedString;
+                    e.Row.Cells[i].Text = ResourceManager.GetCultureSpecificNames(e.Row.Cells[i].Text);
                 }
             }
 
